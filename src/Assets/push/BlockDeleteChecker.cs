@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class BlockDeleteChecker : MonoBehaviour
+{
+    private bool CanDestory = false;
+
+    // Update is called once per frame
+    public GameObject Stronger;
+    private string gametag;
+    void Update()
+    {
+        if (CanDestory)
+        {
+            Debug.Log("Destroy");
+
+            
+        }
+        this.gametag = Stronger.tag;
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        Debug.Log("OnCheck");
+        if (collision.gameObject.tag == this.gametag)
+        {
+            Destroy(transform.parent.gameObject);
+            CanDestory = true;
+            transform.parent.parent.GetComponent<AudioSource>().Play();
+        }
+    }
+}
