@@ -164,7 +164,7 @@ public static class Scenes
         slider.wholeNumbers = whole;
         slider.value = min;
         slider.onValueChanged.AddListener(set);
-        slider.onValueChanged.AddListener(Label(name + "Text", null).gameObject.AddComponent<FloatingPointSettableText>().SetFloat);
+        slider.onValueChanged.AddListener(Label(name + "Text", min.ToString()).gameObject.AddComponent<FloatingPointSettableText>().SetFloat);
         return slider;
     }
 
