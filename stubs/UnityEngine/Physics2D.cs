@@ -121,8 +121,9 @@ namespace UnityEngine
                 for (int axis = 0; axis < 2; ++axis)
                 {
                     float move = body.velocity[axis] * Time.deltaTime, sign = Math.Sign(move);
+                    if (move == 0f) continue;
                     bool stopped = false;
-                    foreach (var m in move == 0f ? new List<Collider2D>() : mine)
+                    foreach (var m in mine)
                     {
                         foreach (var other in solid)
                         {
