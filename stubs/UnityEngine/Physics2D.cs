@@ -74,7 +74,7 @@ namespace UnityEngine
         public static Vector2 gravity = new Vector2(0f, -9.81f);
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
 
-        internal static List<Collider2D> All(ContactFilter2D filter) => Engine.objects.SelectMany(o => o.components).OfType<Collider2D>().Where(c => filter.useTriggers || !c.isTrigger).ToList();
+        internal static List<Collider2D> All(ContactFilter2D filter) => Engine.Components<Collider2D>().Where(c => filter.useTriggers || !c.isTrigger).ToList();
 
         internal static int Fill<T>(T[] results, IEnumerable<T> found)
         {
@@ -113,7 +113,7 @@ namespace UnityEngine
             var all = All(new ContactFilter2D { useTriggers = true });
             var bodyOf = all.ToDictionary(c => c, c => c.Body);
             var solid = all.Where(c => !c.isTrigger).ToList();
-            foreach (var body in Engine.objects.SelectMany(o => o.components).OfType<Rigidbody2D>().ToList())
+            foreach (var body in Engine.Components<Rigidbody2D>())
             {
                 body.velocity += (gravity * body.gravityScale + body.force / body.mass) * Time.deltaTime;
                 body.force = new Vector2();
