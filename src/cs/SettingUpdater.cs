@@ -25,11 +25,11 @@ public class SettingUpdater : MonoBehaviour
         }
         if (TimeInput.gameObject.activeInHierarchy)
         {
-            TimeInput.value = (float)SettingManager.TimeCount;
+            TimeInput.value = SettingManager.TimeCount;
         }
         if (BlockInput.gameObject.activeInHierarchy)
         {
-            BlockInput.value = (float)SettingManager.BlockCount;
+            BlockInput.value = SettingManager.BlockCount;
         }
         if (FallSpeedInput.gameObject.activeInHierarchy)
         {
