@@ -2,14 +2,14 @@ using UnityEngine;
 
 public class BlockDeleteChecker : MonoBehaviour
 {
-    private bool CanDestory = false;
+    private bool CanDestroy = false;
 
     // Update is called once per frame
     public GameObject Stronger;
     private string gametag;
     void Update()
     {
-        if (CanDestory)
+        if (CanDestroy)
         {
             Debug.Log("Destroy");
 
@@ -24,7 +24,7 @@ public class BlockDeleteChecker : MonoBehaviour
         if (collision.gameObject.tag == this.gametag)
         {
             Destroy(transform.parent.gameObject);
-            CanDestory = true;
+            CanDestroy = true;
             transform.parent.parent.GetComponent<AudioSource>().Play();
         }
     }

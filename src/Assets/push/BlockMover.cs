@@ -147,8 +147,8 @@ public class BlockMover : MonoBehaviour
         {
             fallSpeed *= 2;
         }
-        var coefficent = rigidbody.mass * -Physics2D.gravity.y / Mathf.Pow(fallSpeed, 3);
-        rigidbody.AddForce(Vector2.up * coefficent * Mathf.Pow(Mathf.Abs(rigidbody.velocity.y), 3));
+        var coefficient = rigidbody.mass * -Physics2D.gravity.y / Mathf.Pow(fallSpeed, 3);
+        rigidbody.AddForce(Vector2.up * coefficient * Mathf.Pow(Mathf.Abs(rigidbody.velocity.y), 3));
 
         // 入力検査
         if (controller.GetButtonPressed(BlockMoverController.Buttons.Left))

@@ -41,13 +41,13 @@ public class ScrollSelectionTrack : MonoBehaviour
                     var child = (contentRectTransform.GetChild(i) as RectTransform);
                     if (selectedRectTransform.IsChildOf(child))
                     {
-                        Vector2 contentSrollOffsetPosition = contentRectTransform.anchoredPosition;
+                        Vector2 contentScrollOffsetPosition = contentRectTransform.anchoredPosition;
                         Vector2 childPosition = child.anchoredPosition;
                         Vector2 childSize = child.sizeDelta;
                         float childMaxY = childPosition.y + childSize.y / 2;
                         float childMinY = childPosition.y - childSize.y / 2;
-                        float contentScrollMinY = childMinY + contentSrollOffsetPosition.y;
-                        float contentScrollMaxY = childMaxY + contentSrollOffsetPosition.y;
+                        float contentScrollMinY = childMinY + contentScrollOffsetPosition.y;
+                        float contentScrollMaxY = childMaxY + contentScrollOffsetPosition.y;
 
                         if (contentScrollMaxY > 0)
                         {
