@@ -1,4 +1,3 @@
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,9 +22,6 @@ public class scoretext : MonoBehaviour
         var count = col2D.OverlapCollider(new ContactFilter2D(), result);
         var num = Mathf.Max(SettingManager.BlockCount - count, 0);
 
-        StringBuilder sb = new StringBuilder();
-        sb.Append(num);
-
-        scoreText.text = sb.ToString();
+        scoreText.text = num.ToString();
     }
 }
