@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
-namespace UnityEngine.Rendering { }
-
 namespace UnityEngine
 {
     public class SerializeField : Attribute { }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.Rendering;
 
 public class blockcounter : MonoBehaviour
 {
@@ -25,7 +24,7 @@ public class blockcounter : MonoBehaviour
 
     private void OverlapCount()
     {
-        var count = col2D.OverlapCollider( new ContactFilter2D(), result );
+        col2D.OverlapCollider( new ContactFilter2D(), result );
     }
     // Update is called once per frame
     void Update()
